@@ -1,0 +1,5 @@
+public static class AdUtility
+{
+	// 広告を出すか
+	public static bool IsAd = true;
+}
