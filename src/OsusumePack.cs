@@ -26,7 +26,9 @@ public class OsusumePack : MonoBehaviour
     private UIBasicSprite sprite;
     private bool view_stat;
     private bool autoshow;
+    [SerializeField]
     private int rate;
+    [SerializeField]
     private string installed;
 
 	private InstallCheckPlugin ic;
