@@ -46,6 +46,9 @@ public static class Scenes
 				case InputSt03 input:
 					input.btnmarks.AddRange(Objects(4, true).Select(o => o.AddComponent<TweenColor>()));
 					break;
+				case BeastSt03Eye eye:
+					eye.beasteye.SetActive(false);
+					break;
 				case Gimmic_Keyboard keyboard:
 					Keyboard(keyboard, scene[0]);
 					break;
