@@ -135,12 +135,13 @@ namespace UnityEngine
 	/// <summary>Kept in memory for the run.</summary>
 	public static class PlayerPrefs
 	{
-		internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static string GetString(string key) { return values.TryGetValue(key, out var value) ? (string)value : ""; }
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static int GetInt(string key) { return values.TryGetValue(key, out var value) ? (int)value : 0; }
+		public static void DeleteAll() { values.Clear(); }
 	}
 
 	public static class Time
@@ -217,7 +218,6 @@ namespace UnityEngine
 			behaviours.Clear();
 			coroutines.Clear();
 			started.Clear();
-			PlayerPrefs.values.Clear();
 			frame = 0;
 			Time.time = 0;
 		}

@@ -17,6 +17,7 @@ public sealed class Stage
 	public Stage(int number)
 	{
 		Console.SetOut(output);
+		PlayerPrefs.DeleteAll();
 		scene = Scenes.Load(number);
 		player = new Player(scene);
 	}
