@@ -29,13 +29,12 @@ public class Player
 		}
 		else
 		{
-			var target = scene.FirstOrDefault(part => part.GetType().GetMethod(words[0], BindingFlags.Instance | BindingFlags.Public) != null);
-			if (target == null)
+			var (target, method) = scene.Select(part => (part, part.GetType().GetMethod(words[0], BindingFlags.Instance | BindingFlags.Public))).FirstOrDefault(found => found.Item2 != null);
+			if (method == null)
 			{
 				Console.WriteLine("no such action: " + words[0]);
 				return;
 			}
-			var method = target.GetType().GetMethod(words[0], BindingFlags.Instance | BindingFlags.Public);
 			var parameters = method.GetParameters();
 			string[] given = words.Length > 1 ? words[1].Split(' ', Math.Max(parameters.Length, 1)) : new string[0];
 			var args = parameters.Select((p, i) => i < given.Length ? Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray();
