@@ -248,7 +248,7 @@ namespace UnityEngine
 					else if (typeof(Component).IsAssignableFrom(kind)) value = (object)scene.FirstOrDefault(kind.IsInstanceOfType) ?? new GameObject(field.Name).AddComponent(kind);
 					else if (kind == typeof(Events.UnityEvent)) value = new Events.UnityEvent();
 					else if (kind.IsGenericType && kind.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(kind);
-					else if (kind.IsClass && kind.IsSerializable && kind != typeof(string) && !kind.IsArray && !kind.IsSubclassOf(typeof(Delegate)))
+					else if (kind.IsDefined(typeof(SerializableAttribute), false) && kind.Assembly == target.GetType().Assembly)
 					{
 						value = Activator.CreateInstance(kind);
 						Fill(value, scene);
