@@ -443,7 +443,7 @@ public class Manager04 : GameManager
 		TextShow ("ステージ04セリフ", 11);		
 		ui.tool.top.obj.SetActive (true);
 		ui.tool.action.obj.SetActive (true);
-		up_screen.blocker.SetActive (true);
+		up_screen.blocker.SetActive (false);
 	}
 
 	//マジカルツール関連

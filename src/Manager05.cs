@@ -189,7 +189,7 @@ public class Manager05 : GameManager {
         // After a win, ispoker keeps jokercnt from moving, so the card screen cannot be reached
         // again.
         if (ispoker == false) {
-            jokercnt = jokercnt + 1;
+            jokercnt = 1;
             TextShow("ステージ05セリフ", 5);
         } else {
             TextShow("ステージ05セリフ", 21);

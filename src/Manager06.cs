@@ -532,6 +532,7 @@ public class Manager06 : GameManager {
 		
 		ui.tool.top.obj.SetActive(true);
 		ui.tool.action.obj.SetActive(true);
+		up_screen.blocker.SetActive(false);
 	}
 	
 	//逆アロマ

@@ -71,4 +71,24 @@ public class StageTests
 		stage.Play("OnPoker\nBackBtnAction");
 		Assert.Equal("up=Up_Card | text=- | items=-", stage.Status);
 	}
+
+	[Fact]
+	public void JokerTappedTwiceStillOpensTheCards()
+	{
+		var stage = new Stage(5);
+		stage.Play("wait 2\nOnPoker\nOnPoker\nBackBtnAction\nBackBtnAction");
+		Assert.Equal("up=Up_Card | text=- | items=-", stage.Status);
+	}
+
+	[Fact]
+	public void CloseUpTakesTapsAgainAfterTheBookmarkAndTheMirror()
+	{
+		var library = new Stage(4);
+		library.Play("wait 2\nOnItemBookMark\nOnAstrologyBookSt04\nOnUpAstrologyBookSt04\nOnUpAstrologyBookOpenSt04\nwait 2");
+		Assert.Equal("up=Up_Book_Astrology | text=[ステージ04セリフ 11] | items=-", library.Status);
+		Assert.False(library.Manager.up_screen.blocker.activeSelf);
+		var night = new Stage(6);
+		night.Play("wait 2\nOnMirrorSt06\nwait 2");
+		Assert.False(night.Manager.up_screen.blocker.activeSelf);
+	}
 }
