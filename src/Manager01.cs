@@ -83,11 +83,6 @@ public class Manager01 : GameManager {
 	}
 	protected override void Gimmic(Transform obj3d=null, Transform obj2d=null){
 		base.Gimmic(obj3d, obj2d);
-
-		string pos  = string.Empty;
-		string name = string.Empty;
-		if (obj3d != null) pos  = obj3d.name;
-		if (obj2d != null) name = obj2d.name;
 	}
 
 	//位置演出

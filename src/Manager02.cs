@@ -98,13 +98,8 @@ public class Manager02 : GameManager
     {
         base.Gimmic(obj3d, obj2d);
 
-        string name3d = string.Empty;
         string name2d = string.Empty;
 
-        if (obj3d != null)
-        {
-            name3d = obj3d.name;
-        }
         if (obj2d != null)
         {
             name2d = obj2d.name;

@@ -126,11 +126,7 @@ public class Manager04 : GameManager
 	protected override void Gimmic (Transform obj3d = null, Transform obj2d = null)
 	{
 		base.Gimmic (obj3d, obj2d);	
-		string n3d = string.Empty;
 		string n2d = string.Empty;	
-		if (obj3d != null) {
-			n3d = obj3d.name;	
-		}
 		if (obj2d != null) {
 			n2d = obj2d.name;
 			Debug.Log (n2d);

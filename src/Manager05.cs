@@ -97,18 +97,6 @@ public class Manager05 : GameManager {
     // ギミックを触ったか
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null) {
         base.Gimmic(obj3d, obj2d);
-
-        string _name3d = string.Empty;
-        string _name2d = string.Empty;
-
-        if (obj3d != null) {
-            _name3d = obj3d.name;
-        }
-
-        if (obj2d != null) {
-            _name2d = obj2d.name;
-        }
-
     }
 
     // 場所が変わった時に呼ばれるメソッド

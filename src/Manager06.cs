@@ -117,10 +117,6 @@ public class Manager06 : GameManager {
 	//ギミック
 	protected override void Gimmic(Transform obj3d = null, Transform obj2d = null){
 		base.Gimmic(obj3d, obj2d);
-		string objname = string.Empty;
-		string objname2 = string.Empty;
-		if(obj3d != null) objname = obj3d.name;
-		if(obj2d != null) objname2 = obj2d.name;
 	}
 	
 	//主人公の移動が完了したら

@@ -113,16 +113,6 @@ public class Manager07 : GameManager
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null)
     {
         base.Gimmic(obj3d, obj2d);
-        string str_obj3d = string.Empty;
-        string str_obj2d = string.Empty;
-        if (obj3d != null)
-        {
-            str_obj3d = obj3d.name;
-        }
-        if (obj2d != null)
-        {
-            str_obj2d = obj2d.name;
-        }
     }
     public override void LocationEvent(int screen_num)
     {
