@@ -130,9 +130,7 @@ public class OsusumePack : MonoBehaviour
 
 	private string GetAccessURL()
 	{
-		string app_id=string.Empty;
-
-		app_id = "10214";
+		string app_id = "10214";
 
 		string URL=PublicMethod.StringBuild(ServerExamination.BaseURL,"osusume/osusumepack.php","?fid=",app_id,"&os=","android","&version=","103","&unique_id=",Crypt.Decrypt(PlayerPrefs.GetString("クッキー")));
 		Debug.Log("ActWebViewURL------>URL："+URL);
